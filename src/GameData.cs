@@ -1,0 +1,77 @@
+using UnityEngine;
+
+/// <summary>
+/// None is the first member, so it is the value of any EGameMode field that was never assigned.
+/// </summary>
+public enum EGameMode
+{
+    None,
+    MetalCentury,
+    Divesion,
+    Ligntning,
+    Normal,
+}
+
+/// <summary>
+/// Activate and Deactivate switch IsActivated; Update is called by the owner, not by Unity.
+/// </summary>
+public interface IGameMode
+{
+    void Initialize();
+    void Activate();
+    void Deactivate();
+    void Update();
+    bool IsActivated { get; }
+    EGameMode GameMode {get;}
+}
+
+public enum EProductType
+{
+	None,
+	Speed2x,
+	Power2x,
+	Jump,
+	Shield,
+	Gun,
+	Points2x,
+	ExtraLife,
+}
+
+public enum EGameState
+{
+    None,
+	MainMenu,
+	SelectHero,
+	GameLevel
+}
+
+public enum EHeroName
+{
+	None,
+	Red,
+	Brown,
+	Green,
+}
+
+public enum EGameLabelAnimState
+{
+    None,
+    MovingDown,
+    Paused,
+    MovingUp,
+    Finished,
+}
+
+public enum EJumpType
+{
+	None,
+	Short,
+	Long,
+}
+
+public enum EMoveDirection
+{
+	None,
+	Left,
+	Right,
+}

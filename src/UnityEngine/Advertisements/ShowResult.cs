@@ -1,0 +1,11 @@
+#if UNITY_ADS
+using UnityEngine;
+
+namespace UnityEngine.Advertisements {
+	public enum ShowResult {
+		Failed,
+		Skipped,
+		Finished
+	}
+}
+#endif
