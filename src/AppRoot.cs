@@ -26,6 +26,8 @@ public class AppRoot : MonoBehaviour
 	{
 		//we need to assign a link to the instance to the singleton variable
 		mInstance = this;
+		// The states, SoundsManager and UnityAdsManager live on this object, so it outlives scene loads.
+		DontDestroyOnLoad (gameObject);
 		
 		//we need to set the start state. There also is an exit state, but there is no reason to keep it anywhere;
 		//My guess would be, that this state should be called when we are ending the game session. Should probably let the user to save and then quit the game
@@ -89,12 +91,12 @@ public class AppRoot : MonoBehaviour
 	{
 		//we always try to disactivate whatever state we used to have
 		if (mCurrentState != null) {
-			// The old state is deactivated first. For NoState or an unknown state, mCurrentState
+			// The old state is deactivated first. For None or an unknown state, mCurrentState
 			// still points to the deactivated state.
 			mCurrentState.Disactivate ();
 		}
 
-		if (newState == EGameState.NoState) {
+		if (newState == EGameState.None) {
 			//there is no new State. This should be the end of the game
 			return;
 		}
@@ -131,10 +133,10 @@ public class AppRoot : MonoBehaviour
 	//APPLICATION STATE HANDLING
 	
 	/// <summary>
-	/// Raises the application paused event. Save everything here.
+	/// Unity's application pause message. Save everything here.
 	/// Unity has improper procedures to handle these cases. We have to handle state saving manually
 	/// </summary>
-	private void OnApplicationPaused (bool isPaused)
+	private void OnApplicationPause (bool isPaused)
 	{	
 		Debug.Log ("app is paused, isPaused = " + isPaused);
 		if (isPaused) {

@@ -75,3 +75,29 @@ public enum EMoveDirection
 	Left,
 	Right,
 }
+
+public enum EGameFailReasonType
+{
+	None,
+	HighBox,
+	NoLifes,
+}
+
+public enum EBoxType
+{
+	None,
+	Paper,
+	PaperWithQuestion,
+	TNT,
+	Metal,
+}
+
+public enum EBonusType
+{
+	None,
+	ExtraLife,
+	ScoresPlus100,
+	ScoresPlus200,
+	ScoresPlus500,
+	StarsPlus250,
+}

@@ -198,6 +198,10 @@ public class GameLevelState : StateBase {
 		if(mLevelGenerator != null) {
 			mLevelGenerator.Deinitialize();
 		}
+		
+		if(mCharacter != null) {
+			mCharacter.Deinitialize();
+		}
 	}
 	
 	public override void Update () {

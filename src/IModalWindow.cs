@@ -15,6 +15,10 @@ public interface IModalPause : IModalWindow
 	GameObject Resume{get;}
 }
 
+public interface IModalFail : IModalWindow
+{
+}
+
 public interface IModalWin : IModalWindow
 {
 	GameObject Next{get;}

@@ -141,6 +141,7 @@ public class LevelGenerator
 
 	public void Deinitialize()
 	{
+		mIsActive = false;
 		GameObject.Destroy (mLevelRoot);
 	}
 
@@ -435,6 +436,7 @@ public class LevelGenerator
 		// Gravity scales with the multiplier, so later boxes fall faster.
 		newBoxData.Gravity = mData.Grarity * mScoresComponent.Multiplier;
 		newBoxData.SourceGO = source;
+		newBoxData.StartSpeed = mData.StartSpeed;
 		newBoxData.StartPosition = new Vector3(xPosition, mData.StartHeight, mData.Depth);
 
 		GameObject instance = (GameObject)GameObject.Instantiate (source.BoxGO);

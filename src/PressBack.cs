@@ -9,7 +9,8 @@ public class PressBack : Presstk2dUIBtn {
 
     protected override void action()
     {
-        // Returns to the play menu screen.
+        // Returns to the play menu screen; the transition starts while hero selection is still shown.
+        AppRoot.Instance.StartCoroutine(Menu.SelectHeroTomainMenu());
         MenuManager.SetState(MenuManager.GameScreen.PlayMenu);
     }
 }

@@ -11,5 +11,6 @@ public class PressPlay : Presstk2dUIBtn {
     {
 		// Moves from the play menu to hero selection.
 		MenuManager.SetState(MenuManager.GameScreen.SelectHeroMenu);
+		StartCoroutine(Menu.mainMenuToSelectHero());
     }
 }

@@ -151,8 +151,8 @@ public class SoundsManager : MonoBehaviour {
 
 		GameObject soundObj = new GameObject(sound.name);
 		AudioSource audioSource = soundObj.AddComponent<AudioSource>();
-		soundObj.AddComponent<AudioPlayer> ();
-		AudioPlayer audioPlayer = soundObj.GetComponent <AudioPlayer>();
+		soundObj.AddComponent<DestroyGO> ();
+		DestroyGO audioPlayer = soundObj.GetComponent <DestroyGO>();
 		
 		soundObj.audio.clip = sound;
 		soundObj.audio.Play ();
@@ -160,7 +160,7 @@ public class SoundsManager : MonoBehaviour {
 		AddSource (audioSource, mAudioSources);
 
 		//find running instance of our App Root
-		AppRoot.Instance.StartCoroutine (audioPlayer.StartTimerToDestroyObj (sound.length));
+		AppRoot.Instance.StartCoroutine (audioPlayer.SelfDestroy (sound.length));
 		return soundObj;
 	}
 
