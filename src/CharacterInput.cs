@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Reads the on-screen left, right and jump buttons. Presses are only noted when they happen;
-/// Update, which Character calls while the hero is active, turns them into the given actions.
+/// Reads the on-screen left, right and jump buttons each time Character calls Update, which it
+/// does only while the hero is active: presses made while the hero is stunned are not seen.
 /// </summary>
 public class CharacterInput
 {
@@ -11,9 +11,10 @@ public class CharacterInput
 
 	private CharacterInputInitData mData;
 	private GamePlayControlData mControl;
-	private EMoveDirection mPendingMove;
-	private EJumpType mPendingJump;
+	private bool mLeftWasPressed;
+	private bool mRightWasPressed;
 	private bool mJumpIsPressed;
+	private bool mLongJumpGiven;
 	private float mJumpPressTime;
 	/// <summary>
 	/// A jump press shorter than this is the short jump, given on release; held this long, it is
@@ -29,77 +30,49 @@ public class CharacterInput
 	{
 		mData = data;
 		mControl = GamePlayConfigData.Instance.GamePlayControl;
-		mControl.LeftButton.tk2dController.OnDown += OnLeftDown;
-		mControl.RightButton.tk2dController.OnDown += OnRightDown;
-		mControl.JumpButton.tk2dController.OnDown += OnJumpDown;
-		mControl.JumpButton.tk2dController.OnUp += OnJumpUp;
 	}
 
 	public void Deinitialize()
 	{
-		mControl.LeftButton.tk2dController.OnDown -= OnLeftDown;
-		mControl.RightButton.tk2dController.OnDown -= OnRightDown;
-		mControl.JumpButton.tk2dController.OnDown -= OnJumpDown;
-		mControl.JumpButton.tk2dController.OnUp -= OnJumpUp;
+		mControl = null;
 	}
 
 	public void Update()
 	{
-		if (mPendingMove == EMoveDirection.Left)
-		{
-			mData.MoveLeft();
-		}
-		else if (mPendingMove == EMoveDirection.Right)
-		{
-			mData.MoveRight();
-		}
-		mPendingMove = EMoveDirection.None;
-
-		if (mJumpIsPressed && Time.time - mJumpPressTime >= mLongJumpPressDuration)
-		{
-			mJumpIsPressed = false;
-			mPendingJump = EJumpType.Long;
-		}
-		if (mPendingJump == EJumpType.Short)
-		{
-			mData.JumpShort();
-		}
-		else if (mPendingJump == EJumpType.Long)
-		{
-			mData.JumpLong();
-		}
-		mPendingJump = EJumpType.None;
-	}
-
-	#endregion
-
-	#region Event Handlers
-
-	private void OnLeftDown()
-	{
-		mPendingMove = EMoveDirection.Left;
-	}
-
-	private void OnRightDown()
-	{
-		mPendingMove = EMoveDirection.Right;
-	}
-
-	private void OnJumpDown()
-	{
-		mJumpIsPressed = true;
-		mJumpPressTime = Time.time;
-	}
-
-	private void OnJumpUp()
-	{
-		// Released after Update already gave the long jump: nothing more to do.
-		if (!mJumpIsPressed)
+		if (mControl == null)
 		{
 			return;
 		}
-		mJumpIsPressed = false;
-		mPendingJump = (Time.time - mJumpPressTime < mLongJumpPressDuration) ? EJumpType.Short : EJumpType.Long;
+		bool left = mControl.LeftButton.tk2dController.IsPressed;
+		bool right = mControl.RightButton.tk2dController.IsPressed;
+		bool jump = mControl.JumpButton.tk2dController.IsPressed;
+
+		if (left && !mLeftWasPressed)
+		{
+			mData.MoveLeft();
+		}
+		else if (right && !mRightWasPressed)
+		{
+			mData.MoveRight();
+		}
+		mLeftWasPressed = left;
+		mRightWasPressed = right;
+
+		if (jump && !mJumpIsPressed)
+		{
+			mJumpPressTime = Time.time;
+			mLongJumpGiven = false;
+		}
+		else if (jump && !mLongJumpGiven && Time.time - mJumpPressTime >= mLongJumpPressDuration)
+		{
+			mLongJumpGiven = true;
+			mData.JumpLong();
+		}
+		else if (!jump && mJumpIsPressed && !mLongJumpGiven)
+		{
+			mData.JumpShort();
+		}
+		mJumpIsPressed = jump;
 	}
 
 	#endregion
