@@ -91,8 +91,8 @@ public class AppRoot : MonoBehaviour
 	{
 		//we always try to disactivate whatever state we used to have
 		if (mCurrentState != null) {
-			// The old state is deactivated first. For None or an unknown state, mCurrentState
-			// still points to the deactivated state.
+			// The old state is deactivated first. For None, an unknown state or one with no
+			// class, mCurrentState still points to the deactivated state.
 			mCurrentState.Disactivate ();
 		}
 
@@ -102,7 +102,7 @@ public class AppRoot : MonoBehaviour
 		}
 		
 		//we always check that a valid game state was called;
-		if ( !mStates.ContainsKey(newState) ) 
+		if ( !mStates.ContainsKey(newState) || mStates[newState] == null ) 
 		{
 			return;
 		}

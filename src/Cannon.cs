@@ -94,10 +94,15 @@ public class Cannon : FeatureBase, IGameFeature
         var currendData = GetActiveSide();
         currendData.Fire.SetActive(true);
         yield return new WaitForSeconds(1f);
-        // The side is read again after the one-second flash, so the bullet leaves from the
-        // direction the cannon faces at that moment.
-        currendData = GetActiveSide();
+        // The flash goes off on the side that showed it. No bullet leaves once the cannon has
+        // finished; otherwise the side is read again after the one-second flash, so the bullet
+        // leaves from the direction the cannon faces at that moment.
         currendData.Fire.SetActive(false);
+        if (mFinished)
+        {
+            yield break;
+        }
+        currendData = GetActiveSide();
         var bulletInstance = (GameObject)Object.Instantiate(mUIData.BulletUnit);
         var mover = bulletInstance.AddComponent<BulletMover>();
         mover.Direction = (currendData == mUIData.LeftSide)? Vector3.left : Vector3.right;

@@ -694,9 +694,9 @@ public class Character
             {
                 // Landing counts only if the hero is within a quarter box of the box centre
                 // horizontally and below mDistanceToBoxCenter vertically.
-                if (Mathf.Abs(mData.CharacterGO.transform.position.x - hit.transform.position.x) < Constants.cBoxSideLength / 4f)
+                if (Mathf.Abs(mData.CharacterGO.transform.position.x - sender.transform.position.x) < Constants.cBoxSideLength / 4f)
                 {
-                    if (Mathf.Abs(mData.CharacterGO.transform.position.y - hit.transform.position.y) < mDistanceToBoxCenter)
+                    if (Mathf.Abs(mData.CharacterGO.transform.position.y - sender.transform.position.y) < mDistanceToBoxCenter)
                     {
                         if (!mIsJumpActive)
                         {
@@ -814,7 +814,7 @@ public class Character
                 List<GameObject> boxesListRelatedToTheNewCharacterIndex = new List<GameObject>();
                 foreach (FallingBox box in mLevelGenerator.GeneratedBoxes)
                 {
-                    if (Mathf.Abs(box.transform.position.x - correctXPosition) < Constants.cBoxSideLength/2.0f)
+                    if (box != null && Mathf.Abs(box.transform.position.x - correctXPosition) < Constants.cBoxSideLength/2.0f)
                     {
                         if (!box.MoveIsActive)
                         {
@@ -849,7 +849,7 @@ public class Character
                 Vector3 newPosition = Vector3.zero;
                 newPosition.y = highestBox == null ? platform.transform.position.y + 250.0f : highestBox.transform.position.y + 250.0f;
                 newPosition.x = correctXPosition;
-                List<FallingBox> boxWhichMovesNow = mLevelGenerator.GeneratedBoxes.FindAll(item => item.MoveIsActive);
+                List<FallingBox> boxWhichMovesNow = mLevelGenerator.GeneratedBoxes.FindAll(item => item != null && item.MoveIsActive);
                 bool positionIsCorrect = true;
                 foreach (FallingBox box in boxWhichMovesNow)
                 {

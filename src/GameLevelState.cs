@@ -174,14 +174,12 @@ public class GameLevelState : StateBase {
 			
 			case EProductType.ExtraLife:
 				mCharacter.AddLife();
-				break;
+				return;
 			
 			default:
-				break;			
+				return;			
 		}
 		
-		// Also reached for ExtraLife or an unknown type, which restarts a feature that is still
-		// running.
 		if(mCurrentFeature != null)
 		{
 			mCurrentFeature.Start();

@@ -220,7 +220,7 @@ public class LevelGenerator
 							{
 								// "Beneath" means within 0.2 in x and closer than 1.1 sides centre
 								// to centre, so it is the adjacent box in the same column.
-								if(Mathf.Abs(it.transform.position.x - iBox.transform.position.x) < 0.2f &&
+								if(it != null && Mathf.Abs(it.transform.position.x - iBox.transform.position.x) < 0.2f &&
             					   (it.transform.position - iBox.transform.position).magnitude < 1.1f * Constants.cBoxSideLength)
 								{
 									return it.transform.position.y < iBox.transform.position.y;
@@ -318,7 +318,7 @@ public class LevelGenerator
 	{
 		// Paper crumbles when something lands more than 0.8 side above it, or when it touches the
 		// platform. If the row check clears any row, the paper box is left alone.
-		if (hit.transform.position.y + Constants.cBoxSideLength * mYPosDeltaMultiplier < sender.transform.position.y || hit.name.Equals("LevelPlatform")) 
+		if (hit.transform.position.y - Constants.cBoxSideLength * mYPosDeltaMultiplier > sender.transform.position.y || hit.name.Equals("LevelPlatform")) 
 		{
 			if(!CheckForBoxesToDelete(mGeneratedBoxes))
 			{

@@ -56,7 +56,7 @@ public class NonNormalGameMode
 		float prop = 0f;
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			prop = Screen.height / camControler.nativeResolutionHeight;
+			prop = (float)Screen.height / camControler.nativeResolutionHeight;
 		}
 		else if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
 		{

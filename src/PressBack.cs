@@ -9,8 +9,9 @@ public class PressBack : Presstk2dUIBtn {
 
     protected override void action()
     {
-        // Returns to the play menu screen; the transition starts while hero selection is still shown.
-        AppRoot.Instance.StartCoroutine(Menu.SelectHeroTomainMenu());
+        // Returns to the play menu screen; the transition starts while hero selection is still shown,
+        // on the menu's links object, so it ends with the menu scene.
+        MenuManager.LinksManager.StartCoroutine(Menu.SelectHeroTomainMenu());
         MenuManager.SetState(MenuManager.GameScreen.PlayMenu);
     }
 }

@@ -70,7 +70,7 @@ public class Scores : MonoBehaviour
             {
                 IncrementMultiplier();
 
-                mNextIncrementTime = Time.time + mMultiplierIncrementInterval;
+                mNextIncrementTime = mLastIncrementTime + mMultiplierIncrementInterval;
             }
 		}
 	}

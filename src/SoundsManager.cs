@@ -58,8 +58,8 @@ public class SoundsManager : MonoBehaviour {
 		//we need to figure out whether previousl;y all sounds were turned off
 		LoadSoundPrefs ();
 
-		// This starts at 0.2 volume, but the AddSource call below then sets the volume to 1 or 0
-		// depending on the mute setting.
+		// This starts at 0.2 volume (0 when muted), but the AddSource call below then sets the volume
+		// to 1 or 0 depending on the mute setting.
 		PlayMenuBackground ();
 		//the background music on the scene must immediatedly be added to the source list
 		//otherwise, the volume will stay on, even if all sound is supposedly turned off
@@ -73,7 +73,7 @@ public class SoundsManager : MonoBehaviour {
 		if (!MenuSounds.Contains (audio.clip)) {
 			audio.clip = MenuSounds [Random.Range (0, MenuSounds.Count)];
 			audio.Play ();  
-			audio.volume = 0.2f;
+			audio.volume = mSoundEnabled ? 0.2f : 0f;
 			mCurrentPlayList = MenuSounds;
 		}
 	}
@@ -83,7 +83,7 @@ public class SoundsManager : MonoBehaviour {
 		if (!GamePlaySounds.Contains (audio.clip)) {
 			audio.clip = GamePlaySounds [Random.Range (0, GamePlaySounds.Count)];
 			audio.Play ();  
-			audio.volume = 0.2f;
+			audio.volume = mSoundEnabled ? 0.2f : 0f;
 			mCurrentPlayList = GamePlaySounds;
 		}
 	}
@@ -156,8 +156,8 @@ public class SoundsManager : MonoBehaviour {
 		
 		soundObj.audio.clip = sound;
 		soundObj.audio.Play ();
-		soundObj.audio.volume = soundValue;
 		AddSource (audioSource, mAudioSources);
+		soundObj.audio.volume *= soundValue;
 
 		//find running instance of our App Root
 		AppRoot.Instance.StartCoroutine (audioPlayer.SelfDestroy (sound.length));

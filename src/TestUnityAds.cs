@@ -22,14 +22,19 @@ public class TestUnityAds : MonoBehaviour
             Debug.Log("Platform not supported");
         }
 
-        // These static events are never unsubscribed, so this object stays referenced after it is
-        // destroyed.
+        // These static events are unsubscribed in OnDestroy.
         UnityAds.OnVideoCompleted += WatchedVideo;
 
         UnityAds.OnShow += OnShow;
     }
 
     static Action<ShowResult> cw;
+
+    void OnDestroy()
+    {
+        UnityAds.OnVideoCompleted -= WatchedVideo;
+        UnityAds.OnShow -= OnShow;
+    }
 
     void OnShow()
     {

@@ -36,8 +36,8 @@ public class UnityAdsManager : MonoBehaviour
                 Debug.Log("Platform not supported");
             }
             mLastRequestedAdId = string.Empty;
-            // Every completion event pays Constants.VideoReward and refreshes the shop UI,
-            // whatever the reward id.
+            // Every completion event that was not skipped pays Constants.VideoReward and refreshes
+            // the shop UI, whatever the reward id.
             UnityAds.OnVideoCompleted += WatchedVideo;
 
             mFailCounter = 0;
@@ -48,9 +48,18 @@ public class UnityAdsManager : MonoBehaviour
     private void WatchedVideo(string rewardItemID, bool videoWasSkipped)
     {
         Debug.Log("WATCHED VIDEO: reward ited = " + rewardItemID + " videoWasSkipped = " + videoWasSkipped);
+        if (videoWasSkipped)
+        {
+            return;
+        }
         Wallet.Instance.AddMoney(Constants.VideoReward);
         InventoryManager.Instance.UpdateUI(ShopData);
         Debug.Log("Rewarded for video");
+    }
+
+    private void OnDestroy()
+    {
+        UnityAds.OnVideoCompleted -= WatchedVideo;
     }
 
     public void Update()

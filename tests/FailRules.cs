@@ -11,6 +11,9 @@ public class FailRules : GameTest
 	public void AStackPastTheRoofFailsWithoutTheWhyScreen()
 	{
 		EnterLevel();
+		// A destroyed box stays listed until the next cleanup.
+		Set(Generator, "mBoxesUpdateInterval", 1e6f);
+		UnityEngine.Object.Destroy(Box(EBoxType.Metal, 5).gameObject);
 		StackPastRoof();
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Shown("FailWindow"));
@@ -121,6 +124,7 @@ public class FailRules : GameTest
 		Assert.False(SoundsManager.Instance.SoundEnabled);
 		Assert.Equal(0, GameObject.Find("AppRoot").audio.volume);
 		EnterLevel();
+		Assert.Equal(0, GameObject.Find("AppRoot").audio.volume);
 		Tap("Jump", 0.3f);
 		Assert.Equal(0, GameObject.Find("jumpLong").audio.volume);
 		Tap("Sound");

@@ -76,6 +76,15 @@ public class FeatureRules : GameTest
 		Tap("Right");
 		Assert.True(Shown("CannonRight") && !Shown("CannonLeft"));
 		Assert.NotEqual(0, GamePlayer.Find("Wheel").transform.localEulerAngles.z);
+		// A flash that began before a turn goes off on its own side.
+		for (int i = 0; i < 200 && !Shown("FireRight"); i++)
+		{
+			GamePlayer.Frames(1);
+		}
+		Tap("Left");
+		GamePlayer.Wait(1.2f);
+		Tap("Right");
+		Assert.False(Shown("FireRight"));
 		GamePlayer.Wait(30);
 		Assert.False(Shown("Cannon"));
 	}
@@ -107,12 +116,22 @@ public class FeatureRules : GameTest
 	}
 
 	[Fact]
-	public void ExtraLifeAddsALife()
+	public void ExtraLifeAddsALifeAndLeavesARunningFeatureAsItIs()
 	{
 		EnterLevel();
 		UseItem(EProductType.ExtraLife);
 		Assert.Equal("x4", Text("Lifes"));
 		Assert.True(Shown("Shop"));
 		Assert.Equal(1, Time.timeScale);
+		// While Points2x's tutorial holds the game, the shop button is still there.
+		Wallet.Instance.AddMoney(StoreManager.Instance.Products.Find(item => item.ProductType == EProductType.Points2x).PriceInStars);
+		Tap("Shop");
+		Tap("BuyPoints2x");
+		Tap("UsePoints2x");
+		UseItem(EProductType.ExtraLife);
+		Tap("Points2xTutorialSkip");
+		Assert.Equal("x5", Text("Lifes"));
+		FullRow();
+		Assert.Equal(500, Score.CurrentScores);
 	}
 }

@@ -59,6 +59,17 @@ public class JobTests : GameTest
 		Tap("Back");
 		Assert.True(Shown("PlayMenu") && Shown("Shop"));
 		Assert.False(Shown("SelectHeroMenu"));
+		// Hero selection is a screen of the menu, with no state of its own.
+		AppRoot.Instance.SetState(EGameState.SelectHero);
+		Assert.IsType<MenuState>(AppRoot.Instance.CurrentState);
+		Tap("Play");
+		Assert.True(Shown("SelectHeroMenu"));
+		// The level can start while the menu's transitions still run.
+		Tap("Back");
+		Tap("Play");
+		Tap("Level");
+		Tap("TutorialSkip");
+		GamePlayer.Wait(1);
 	}
 
 	[Fact]
@@ -139,6 +150,9 @@ public class JobTests : GameTest
 		Tap("WatchVideo");
 		Assert.Equal(175, Stars);
 		Assert.Equal("175", Text("Stars"));
+		Advertisement.SkipVideos = true;
+		Tap("WatchVideo");
+		Assert.Equal(175, Stars);
 	}
 
 	[Fact]
@@ -301,12 +315,24 @@ public class JobTests : GameTest
 		GamePlayer.Wait(0.5f);
 		Assert.Equal(-385, HeroGO.transform.position.y, 0);
 		Assert.Equal(first, JumpHeight(), 0);
+		// A box met in the air, the shield on, allows no jump before landing.
+		UseItem(EProductType.Shield);
+		PlaceHero(2);
+		GamePlayer.Wait(0.5f);
+		Box(EBoxType.Metal, 2, -260);
+		Tap("Jump");
+		GamePlayer.Wait(0.2f);
+		Assert.True(HeroGO.transform.position.y > -460);
+		Assert.False(Get<bool>(Hero, "mIsJumpActive"));
 	}
 
 	[Fact]
 	public void Job16_AHitCostsALife()
 	{
 		EnterLevel();
+		// A destroyed box stays listed until the next cleanup.
+		Set(Generator, "mBoxesUpdateInterval", 1e6f);
+		UnityEngine.Object.Destroy(Box(EBoxType.Metal, 8).gameObject);
 		PlaceHero(4);
 		HitHead();
 		Assert.Equal("x2", Text("Lifes"));

@@ -93,12 +93,15 @@ public class LevelRules : GameTest
 	}
 
 	[Fact]
-	public void PaperCrumblesOnABox()
+	public void PaperCrumblesWhenABoxLandsOnIt()
 	{
 		PlaceHero(0);
 		FallingBox metal = Box(EBoxType.Metal, 5);
 		GamePlayer.Wait(0.2f);
 		FallingBox paper = Box(EBoxType.Paper, 5, -300);
+		GamePlayer.Wait(1);
+		Assert.True(paper != null);
+		Box(EBoxType.Metal, 5, -150);
 		GamePlayer.Wait(1);
 		Assert.True(paper == null);
 		Assert.True(metal != null);

@@ -36,6 +36,7 @@ public class ModeRules : GameTest
 	{
 		Key(KeyCode.Alpha2);
 		Assert.True(Shown("MeteorRainBackground"));
+		Assert.Equal(1024f / 640 * 1.2f, GamePlayer.Find("MeteorRainBackground").GetComponent<tk2dSprite>().scale.y, 3);
 		GamePlayer.Frames(1);
 		GameObject stone = GamePlayer.Find("Stone(Clone)");
 		int lane = LevelData.XPositions.IndexOf(stone.transform.position.x);

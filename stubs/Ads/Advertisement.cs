@@ -5,10 +5,13 @@ namespace UnityEngine.Advertisements
 {
 	public static class Advertisement
 	{
-		internal static void Clear() { mInitialized = false; VideoZones.Clear(); allowPrecache = false; }
+		internal static void Clear() { mInitialized = false; VideoZones.Clear(); allowPrecache = false; SkipVideos = false; }
 
 		// Zones that play a video (a setting of the ads service); a null entry stands for the default zone.
 		public static HashSet<string> VideoZones = new HashSet<string>();
+
+		// Whether the viewer skips each video; off unless a test sets it.
+		public static bool SkipVideos;
 
 		private static bool mInitialized;
 
@@ -40,9 +43,9 @@ namespace UnityEngine.Advertisements
 				UnityAds.RaiseShow();
 				if (video)
 				{
-					UnityAds.RaiseVideoCompleted(zoneId, false);
+					UnityAds.RaiseVideoCompleted(zoneId, SkipVideos);
 				}
-				result = ShowResult.Finished;
+				result = video && SkipVideos ? ShowResult.Skipped : ShowResult.Finished;
 			}
 			if (options != null && options.resultCallback != null)
 			{

@@ -148,6 +148,11 @@ namespace UnityEngine
 		}
 	}
 
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public class Component : Object
 	{
 		internal GameObject mGameObject;
@@ -156,7 +161,15 @@ namespace UnityEngine
 		internal override bool IsDead { get { return mDestroyed || mGen != Engine.sGen; } }
 
 		public GameObject gameObject { get { return mGameObject; } }
-		public Transform transform { get { return mGameObject.transform; } }
+		/// <summary>Throws, as in Unity, once the component is destroyed.</summary>
+		public Transform transform
+		{
+			get
+			{
+				if (IsDead) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+				return mGameObject.transform;
+			}
+		}
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }

@@ -331,7 +331,7 @@ namespace UnityEngine
 
 		internal static void StopCoroutinesUnder(Transform root)
 		{
-			StopCoroutines(c => c.mOwner.transform.IsSelfOrChildOf(root));
+			StopCoroutines(c => c.mOwner.mGameObject.transform.IsSelfOrChildOf(root));
 		}
 
 		// ---- Scenes ----
@@ -379,6 +379,7 @@ namespace UnityEngine
 			else if (obj is Component c)
 			{
 				if (c is Transform) return;
+				if (c is MonoBehaviour mb && mb.mAwoken) Send(mb, "OnDestroy");
 				c.mDestroyed = true;
 				c.mGameObject.mComponents.Remove(c);
 				if (c is MonoBehaviour) StopCoroutines(r => ReferenceEquals(r.mOwner, c));
@@ -388,6 +389,8 @@ namespace UnityEngine
 
 		static void MarkDestroyed(GameObject go)
 		{
+			foreach (Component c in go.mComponents.ToArray())
+				if (c is MonoBehaviour mb && mb.mAwoken) Send(mb, "OnDestroy");
 			go.mDestroyed = true;
 			foreach (Component c in go.mComponents) c.mDestroyed = true;
 			foreach (Transform child in go.transform.mChildren) MarkDestroyed(child.gameObject);

@@ -3,6 +3,6 @@ using UnityEngine;
 
 public class tk2dCamera : MonoBehaviour
 {
-	public float nativeResolutionHeight = 640f;
+	public int nativeResolutionHeight = 640;
 	public Vector2 forceResolution = new Vector2(960f, 640f);
 }
