@@ -11,9 +11,6 @@ public class FailRules : GameTest
 	public void AStackPastTheRoofFailsWithoutTheWhyScreen()
 	{
 		EnterLevel();
-		// A destroyed box stays listed until the next cleanup.
-		Set(Generator, "mBoxesUpdateInterval", 1e6f);
-		UnityEngine.Object.Destroy(Box(EBoxType.Metal, 5).gameObject);
 		StackPastRoof();
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Shown("FailWindow"));

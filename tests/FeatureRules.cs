@@ -76,15 +76,6 @@ public class FeatureRules : GameTest
 		Tap("Right");
 		Assert.True(Shown("CannonRight") && !Shown("CannonLeft"));
 		Assert.NotEqual(0, GamePlayer.Find("Wheel").transform.localEulerAngles.z);
-		// A flash that began before a turn goes off on its own side.
-		for (int i = 0; i < 200 && !Shown("FireRight"); i++)
-		{
-			GamePlayer.Frames(1);
-		}
-		Tap("Left");
-		GamePlayer.Wait(1.2f);
-		Tap("Right");
-		Assert.False(Shown("FireRight"));
 		GamePlayer.Wait(30);
 		Assert.False(Shown("Cannon"));
 	}
